@@ -288,6 +288,12 @@ static class Global
 		set { if (value) setInRegistry("UseGroups", "1"); else setInRegistry("UseGroups", "0"); }
 	}
 
+	public static String costPerHour
+	{
+		get { return getFromRegistry("CostPerHour"); }
+		set { setInRegistry("CostPerHour", value); }
+	}
+
 	public static String firstRun
 	{
 		get { return getFromRegistry("FirstRun"); }
