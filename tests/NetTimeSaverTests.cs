@@ -87,6 +87,23 @@ public class NetTimeSaverTests : IDisposable {
   }
 
   [Fact]
+  public void WithoutALogPathTheStartGoesToTheAppPath() {
+    Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software\NetTimeSaver", true);
+    object app_path = key.GetValue("AppPath"), log_path = key.GetValue("LogPath");
+    key.DeleteValue("LogPath", false);
+    key.SetValue("AppPath", this.log_folder);
+    try {
+      typeof(FORM_NETTIMESAVER).Assembly.EntryPoint.Invoke(null, new object[] { new[] { "uninstall" } });
+      Assert.Equal(this.log_folder, Directory.GetCurrentDirectory());
+    }
+    finally {
+      key.DeleteValue("AppPath", false);
+      if (app_path != null) key.SetValue("AppPath", app_path);
+      if (log_path != null) key.SetValue("LogPath", log_path);
+    }
+  }
+
+  [Fact]
   public void AConnectionThatEndsBecomesOneRowAndOneLogLine() {
     Global.costPerHour = "2";
     FORM_NETTIMESAVER form = OpenWindow();

@@ -481,7 +481,7 @@ namespace NetTimeSaver
 		static void Main(String[] Args)
 		{
 			// Must be done at first
-			if (Global.logPath != "")
+			if (!String.IsNullOrEmpty(Global.logPath))
 				Directory.SetCurrentDirectory(Global.logPath);
 			else
 				Directory.SetCurrentDirectory(Global.appPath);
